@@ -43,7 +43,7 @@ public class Kvest_Activator : MonoBehaviour
             questPanel.SetActive(true); // Активируем панель квестов
             if (scrollView != null)
             {
-                var buttons = scrollView.content.GetComponentsInChildren<Button>();
+                var buttons = scrollView.content.GetComponentsInChildren<Button>(true);
                 if (buttons.Length != 0)
                 {
                     buttons[Kvest_Indecs].gameObject.SetActive(true);
