@@ -26,7 +26,7 @@ public static class GameScene
         player.AddComponent<Pod_Textur>();
         Portal portal = player.AddComponent<Portal>();
         Lucinventar inventar = player.AddComponent<Lucinventar>();
-        Serialize(inventar, "StartRay", Make("StartRay", player.transform, 0, 0.6f, 0).transform);
+        Serialize(inventar, "StartRay", Make("StartRay", player.transform, 0, 0.6f, 0.3f).transform);
         Serialize(portal, "PortalPoint_1", Make("PortalPoint_1", null, 60, 1, 0).transform);
         Serialize(portal, "PortalPoint_2", Make("PortalPoint_2", null, 60, 1, 10).transform);
         health.PanelDostigeniSound = Sound(Make("PanelDostigeniSound", player.transform));
