@@ -17,6 +17,9 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
 
+        // Компоненты на активных объектах сцены, по порядку создания
+        internal static List<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
+
         // Объекты текущей сцены уничтожаются; файлов сцен нет, так что новая сцена пуста
         public static void LoadScene(string sceneName)
         {

@@ -66,7 +66,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Colliders() => SceneManager.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToList();
+        static List<Collider> Colliders() => SceneManager.Active<Collider>();
 
         // Ближайший активный коллайдер на луче, кроме того, в чьей коробке луч начинается
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)

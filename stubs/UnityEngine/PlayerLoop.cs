@@ -34,10 +34,7 @@ namespace UnityEngine
             Input.keys.Clear();
         }
 
-        static List<Behaviour> Behaviours()
-        {
-            return SceneManager.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Behaviour>()).ToList();
-        }
+        static List<Behaviour> Behaviours() => SceneManager.Active<Behaviour>();
 
         // Сообщение скрипту по имени метода, закрытые методы тоже; исключение печатается, кадр идёт дальше
         internal static void Send(Behaviour behaviour, string message, object argument = null)
