@@ -42,13 +42,13 @@ public class zdorove : MonoBehaviour
     private float Da_K; // Переменная карма тьмы
 
 
-    private const float MaxKarma = 100; // Максимальное значение здоровья
+    private const float MaxHealth = 100; // Максимальное значение здоровья
 
     public NPC_Dialog_Controller playerDialogScript;
 
     void Start()
     {
-        Zd = MaxKarma; // Устанавливаем начальное здоровье
+        Zd = MaxHealth; // Устанавливаем начальное здоровье
         gameOver = false; // Сбрасываем флаг конца игры
         Li_K = 0; // Начальное значение для отображения кармы свету
         Da_K = 0; // Начальное значение для отображения кармы тьме
@@ -131,7 +131,7 @@ public class zdorove : MonoBehaviour
         }
 
         // Обновляем значение слайдера
-        HP.value = Zd / MaxKarma;
+        HP.value = Zd / MaxHealth;
         // Обновляем значение текста
         H.text = Mathf.Round(Zd).ToString();
     }
