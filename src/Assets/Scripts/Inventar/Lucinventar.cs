@@ -35,13 +35,13 @@ public class Lucinventar : MonoBehaviour
             item.gameObject.SetActive(true); // Отображаемые пунты на всех вкладках
         }
     }
-    // Направление луча: (StartRay.forward + new Vector3(0f, -1f, 0f)) * 3f
+    // Направление луча: (StartRay.forward + Vector3.down) * 3f
     void Update()
     {
 
         
         // Проверка подбора предмета
-        if (Physics.Raycast(StartRay.position, (StartRay.forward + new Vector3(0f, -1f, 0f)) * 3f, out RaycastHit hit))
+        if (Physics.Raycast(StartRay.position, (StartRay.forward + Vector3.down) * 3f, out RaycastHit hit))
         {
             if (hit.collider.gameObject.name != "Terrain")
             {
@@ -115,7 +115,7 @@ public class Lucinventar : MonoBehaviour
         }
         
         // Выход луча от игрока и его направление
-        Debug.DrawRay(StartRay.position, (StartRay.forward + new Vector3(0f, -1f, 0f)) * 3f, Color.green);
+        Debug.DrawRay(StartRay.position, (StartRay.forward + Vector3.down) * 3f, Color.green);
     }
 
     // Метод для выбрасывания предмета
