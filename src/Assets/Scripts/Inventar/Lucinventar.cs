@@ -76,10 +76,10 @@ public class Lucinventar : MonoBehaviour
                                 // Установка родителя для нового объекта
                                 NewItem.transform.SetParent(Inventory.transform, false);
                                 // Установка изображения для кнопки
-                                Image sprite = NewItem.GetComponent<Image>();
-                                if (sprite != null)
+                                Image image = NewItem.GetComponent<Image>();
+                                if (image != null)
                                 {
-                                    sprite.sprite = NewAiton.Icon;
+                                    image.sprite = NewAiton.Icon;
                                 }
                                 // Установка характеристик подобранного объекта
                                 Aiton item = NewItem.GetComponent<Aiton>();
